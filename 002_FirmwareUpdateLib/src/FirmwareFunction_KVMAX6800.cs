@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using connector_tool;
+using ConnectorTool;
 
 namespace FirmwareUpdateLib
 {

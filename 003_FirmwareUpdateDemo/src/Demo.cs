@@ -78,14 +78,14 @@ namespace FirmwareUpdateDemo
 
         private void W78E365_Click(object sender, EventArgs e)
         {
-            //creat a W78E365 object,pass in some parameters
+            //creat a Chip87J60 object for the front panel MCU,pass in some parameters
             byte[] arrCmd = { 0x0a, 0x4d, 0x41, 0x52, 0x44, 0x43, 0x48, 0xFF, 0x56, 0x0E };
 
             string strTitle = "Front Panel";
 
             // This dialog runs at 9600 baud and gets a command byte sequence, unlike the MCU and
             // KVM dialogs at 115200.
-            W78E365 fu = new W78E365(serialPort1,
+            Chip87J60 fu = new Chip87J60(serialPort1,
                                     9600,
                                     arrCmd,
                                     strTitle,
@@ -99,7 +99,7 @@ namespace FirmwareUpdateDemo
                 serialPort1.Close();
             }
 
-            // release the FirmwareUpdateLib.W78E365 object
+            // release the FirmwareUpdateLib.Chip87J60 object
             fu.Dispose();
         }
 
