@@ -9,25 +9,35 @@ using System.Windows.Forms;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-// Drives the forms as a user would: each main form runs on its own UI thread, the test thread
-// acts through Invoke and finds the dialogs and message boxes they open.
+// Drives the forms as a user would: one UI thread runs every form the tests open, the test
+// thread acts through Invoke and finds the dialogs and message boxes they open.
 static class Ui
 {
+    static Control anchor;
+
     public static T Start<T>(Func<T> create) where T : Form
     {
-        T form = null;
-        var shown = new ManualResetEvent(false);
-        var thread = new Thread(() =>
+        if (anchor == null)
         {
-            form = create();
-            form.Shown += (s, e) => shown.Set();
-            Application.Run(form);
+            var ready = new ManualResetEvent(false);
+            var thread = new Thread(() =>
+            {
+                anchor = new Control();
+                IntPtr handle = anchor.Handle;
+                ready.Set();
+                Application.Run();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+        }
+        return Get(anchor, () =>
+        {
+            T form = create();
+            form.Show();
+            return form;
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        if (!shown.WaitOne(20000))
-            throw new TimeoutException("form not shown");
-        return form;
     }
 
     public static void Do(Control c, Action a)

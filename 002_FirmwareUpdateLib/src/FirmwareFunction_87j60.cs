@@ -31,8 +31,13 @@ namespace FirmwareUpdateLib
                 }
             }
 
-            MessageBox.Show("Please power cycle the device, then click OK.");
-            p.ShowLoading(true);
+            // The prompt and the loading picture are shown on the dialog's thread, so the picture,
+            // hidden until now, gets its window there and ShowLoading can marshal to it later.
+            p.Invoke(new Action(() =>
+            {
+                MessageBox.Show(p, "Please power cycle the device, then click OK.");
+                p.ShowLoading(true);
+            }));
 
             if (!MCU_Connect())
             {
