@@ -118,6 +118,7 @@ namespace ConnectorTool
         }
         public void ClearSerialItem()
         {
+            Myport = null;
         }
         /// <summary>
         /// Also returns true when the port was already closed. It returns false only if Close
