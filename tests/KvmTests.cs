@@ -12,10 +12,12 @@ public class KvmTests : IDisposable
         Ui.CloseAll();
     }
 
-    static void Pick(KVM_AX6800 dlg, string button, string path)
+    // Picks a file with one of the "..." buttons and waits for its path box to show it.
+    static void Pick(KVM_AX6800 dlg, string button, string box, string path)
     {
         Ui.Click(dlg, button);
         Ui.PickFile(path);
+        Ui.Until(() => Ui.Text(dlg, box) == path);
     }
 
     static void Check(KVM_AX6800 dlg, string box)
@@ -26,6 +28,7 @@ public class KvmTests : IDisposable
     // Clicks Burn! and gives the status once the button is enabled again.
     static string Burn(KVM_AX6800 dlg)
     {
+        Ui.Until(() => Ui.Get(dlg, () => Ui.Find(dlg, "BN_Burn").Enabled));
         Ui.Do(dlg, () => ((Button)Ui.Find(dlg, "BN_Burn")).PerformClick());
         Ui.Until(() => Ui.Get(dlg, () => Ui.Find(dlg, "BN_Burn").Enabled));
         return Ui.Text(dlg, "StatusInfo");
@@ -45,18 +48,15 @@ public class KvmTests : IDisposable
     {
         KVM_AX6800 dlg = DemoTests.Open<KVM_AX6800>("/tmp/typed", "DemoKVM");
         string boot = Ui.TempFile(".bin", new byte[0x3001]);
-        Pick(dlg, "BN_Boot", boot);
+        Pick(dlg, "BN_Boot", "Path_Boot", boot);
         Assert.Equal("You may choose the wrong file!", Ui.Confirm());
-        Assert.Equal(boot, Ui.Text(dlg, "Path_Boot"));
 
         string app = Ui.TempFile(".bin", new byte[0x8000]);
-        Pick(dlg, "BN_App", app);
-        Ui.Until(() => Ui.Text(dlg, "Path_AppCode") == app);
+        Pick(dlg, "BN_App", "Path_AppCode", app);
 
         string hw = HwConfigFile(new byte[400]);
-        Pick(dlg, "BN_HWConfig", hw);
+        Pick(dlg, "BN_HWConfig", "Path_HWConfig", hw);
         Assert.Equal("You may choose the wrong file!", Ui.Confirm());
-        Assert.Equal(hw, Ui.Text(dlg, "Path_HWConfig"));
     }
 
     [Fact]
@@ -69,10 +69,9 @@ public class KvmTests : IDisposable
         {
             KVM_AX6800 dlg = DemoTests.Open<KVM_AX6800>(device.Port, "DemoKVM");
             byte[] hw = Ui.Bytes(20, 10), boot = Ui.Bytes(0x1000, 11), app = Ui.Bytes(0x950, 12);
-            Pick(dlg, "BN_HWConfig", HwConfigFile(hw));
-            Pick(dlg, "BN_Boot", Ui.TempFile(".bin", boot));
-            Pick(dlg, "BN_App", Ui.TempFile(".bin", app));
-            Ui.Until(() => Ui.Text(dlg, "Path_AppCode") != "");
+            Pick(dlg, "BN_HWConfig", "Path_HWConfig", HwConfigFile(hw));
+            Pick(dlg, "BN_Boot", "Path_Boot", Ui.TempFile(".bin", boot));
+            Pick(dlg, "BN_App", "Path_AppCode", Ui.TempFile(".bin", app));
             Check(dlg, "CB_HWConfig");
             Check(dlg, "CB_BootLoader");
             Check(dlg, "CB_AppCode");
@@ -97,8 +96,7 @@ public class KvmTests : IDisposable
             Check(dlg, "CB_BootLoader");
             Assert.Equal("Load Boot loader file first.", Burn(dlg));
 
-            Pick(dlg, "BN_Boot", Ui.TempFile(".bin", new byte[0x100]));
-            Ui.Until(() => Ui.Text(dlg, "Path_Boot") != "");
+            Pick(dlg, "BN_Boot", "Path_Boot", Ui.TempFile(".bin", new byte[0x100]));
             Assert.Equal("Fail to connect device", Burn(dlg));
         }
     }

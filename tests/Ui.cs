@@ -60,10 +60,12 @@ static class Ui
         return Get(parent, () => Find(parent, name).Text);
     }
 
-    // Clicks without waiting, since a click may open a modal dialog.
+    // Clicks once the control takes clicks again (a closing modal dialog may still hold its form)
+    // and without waiting for the click, since a click may open a modal dialog.
     public static void Click(Control parent, string name)
     {
         Control c = Find(parent, name);
+        Until(() => Get(c, () => c.Enabled));
         c.BeginInvoke(new Action(() => ((Button)c).PerformClick()));
     }
 

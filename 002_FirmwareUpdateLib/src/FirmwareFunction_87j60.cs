@@ -57,10 +57,8 @@ namespace FirmwareUpdateLib
                     Finish("Fail to load HEX file");
                     return;
                 }
-                image = new byte[p.SegmentSize + 1][];
-                addr = new uint[p.SegmentSize + 1];
-                Array.Copy(p.FileBDSegment, image, image.Length);
-                Array.Copy(p.FileBDSegmentAddr, addr, addr.Length);
+                image = p.FileBDSegment;
+                addr = p.FileBDSegmentAddr;
             }
             else
             {
