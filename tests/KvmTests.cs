@@ -28,8 +28,7 @@ public class KvmTests : IDisposable
     // Clicks Burn! and gives the status once the button is enabled again.
     static string Burn(KVM_AX6800 dlg)
     {
-        Ui.Until(() => Ui.Get(dlg, () => Ui.Find(dlg, "BN_Burn").Enabled));
-        Ui.Do(dlg, () => ((Button)Ui.Find(dlg, "BN_Burn")).PerformClick());
+        Ui.Press(Ui.Find(dlg, "BN_Burn"));
         Ui.Until(() => Ui.Get(dlg, () => Ui.Find(dlg, "BN_Burn").Enabled));
         return Ui.Text(dlg, "StatusInfo");
     }

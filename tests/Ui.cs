@@ -60,13 +60,25 @@ static class Ui
         return Get(parent, () => Find(parent, name).Text);
     }
 
-    // Clicks once the control takes clicks again (a closing modal dialog may still hold its form)
-    // and without waiting for the click, since a click may open a modal dialog.
+    // Waits until the button takes clicks: PerformClick does nothing while the button or a form
+    // around it is hidden or disabled, as while a dialog opens or a modal one still holds its form.
+    static Button Clickable(Control c)
+    {
+        Until(() => Get(c, () => c.CanSelect));
+        return (Button)c;
+    }
+
+    public static void Press(Control c)
+    {
+        Button b = Clickable(c);
+        Do(b, () => b.PerformClick());
+    }
+
+    // Clicks without waiting for the click, since a click may open a modal dialog.
     public static void Click(Control parent, string name)
     {
-        Control c = Find(parent, name);
-        Until(() => Get(c, () => c.Enabled));
-        c.BeginInvoke(new Action(() => ((Button)c).PerformClick()));
+        Button b = Clickable(Find(parent, name));
+        b.BeginInvoke(new Action(() => b.PerformClick()));
     }
 
     // Raises a protected On... event method of a control on its thread, without waiting.
@@ -99,7 +111,7 @@ static class Ui
     {
         Form box = WaitForm(f => f.GetType().Name == "MessageBoxForm");
         string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-        Do(box, () => box.Controls.OfType<Button>().First().PerformClick());
+        Press(box.Controls.OfType<Button>().First());
         Until(() => !box.Visible);
         return text;
     }
@@ -108,11 +120,8 @@ static class Ui
     public static void PickFile(string path)
     {
         Form dialog = WaitForm(f => f.Text == "Open");
-        Do(dialog, () =>
-        {
-            dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
-            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-        });
+        Do(dialog, () => dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path);
+        Press(dialog.Controls.OfType<Button>().First(b => b.Text == "Open"));
     }
 
     public static void CloseAll()
