@@ -104,8 +104,11 @@ class Device
                 case 0x19: Program(flash, at, Read(256), 0, 256); ack[0] = 0xE6; break;
                 default: continue;
             }
-            File.WriteAllBytes(Path.Combine(folder, "info.bin"), info);
-            File.WriteAllBytes(Path.Combine(folder, "flash.bin"), flash);
+            // 0x5B, 0x58 and 0x59 change the information memory, 0x1B and 0x19 the flash.
+            if (cmd >= 0x58)
+                File.WriteAllBytes(Path.Combine(folder, "info.bin"), info);
+            else
+                File.WriteAllBytes(Path.Combine(folder, "flash.bin"), flash);
             Reply(ack, 0, 1);
         }
     }
