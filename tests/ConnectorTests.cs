@@ -56,6 +56,8 @@ public class ConnectorTests
             Assert.Same(other, host.Myport);
             Assert.True(host.OpenPort(pair.Port, 9600));
             Assert.Equal(9600, host.Buadrate);
+            Assert.True(host.OpenPort(pair.Port, 115200));
+            Assert.Equal(115200, host.Buadrate);
             Assert.False(host.OpenPort("/tmp/no-such-port", 9600, 100));
             dev.ClosePort();
         }

@@ -187,14 +187,14 @@ namespace ConnectorTool
         }
         public bool OpenPort(string Portname, int buadrate)
         {
-            Myport.BaudRate = buadrate;
-            Myport.PortName = Portname;
             try
             {
                 if (Myport.IsOpen == true)
                 {
                     Myport.Close();
                 }
+                Myport.BaudRate = buadrate;
+                Myport.PortName = Portname;
                 Myport.Open();
                 return true;
             }
