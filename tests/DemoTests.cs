@@ -42,6 +42,18 @@ public class DemoTests : IDisposable
     }
 
     [Fact]
+    public void McuAndKvmButtonsReportEmptyPortBox()
+    {
+        Demo demo = Ui.Start(() => new Demo());
+        Ui.Do(demo, () => Ui.Find(demo, "ComSel").Text = "");
+        foreach (string button in new[] { "DemoBn1", "DemoKVM" })
+        {
+            Ui.Click(demo, button);
+            Assert.Equal("Select correct COM port of device.", Ui.Confirm());
+        }
+    }
+
+    [Fact]
     public void KvmButtonOpensKvmDialogOnTypedPort()
     {
         KVM_AX6800 dlg = Open<KVM_AX6800>("/tmp/typed", "DemoKVM");

@@ -18,7 +18,12 @@ namespace FirmwareUpdateDemo
             string strTitle = "Firmware Update";
 
             // SerialPort rejects a name change while the port is open, so the name is set before
-            // the dialog gets the port.
+            // the dialog gets the port. It also rejects an empty name, so an empty box is reported.
+            if (String.IsNullOrEmpty(ComSel.Text))
+            {
+                MessageBox.Show("Select correct COM port of device.");
+                return;
+            }
             serialPort1.PortName = ComSel.Text;
 
             Chip87J60 fu = new Chip87J60(serialPort1,
@@ -108,6 +113,11 @@ namespace FirmwareUpdateDemo
             //creat a KVM_AX6800 object,pass in some parameters
             string strTitle = "KVM Firmware Update";
 
+            if (String.IsNullOrEmpty(ComSel.Text))
+            {
+                MessageBox.Show("Select correct COM port of device.");
+                return;
+            }
             serialPort1.PortName = ComSel.Text;
 
             // The KVM dialog takes no command bytes or flag, only port, baud rate and title.
