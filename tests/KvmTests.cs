@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -68,14 +69,21 @@ public class KvmTests : IDisposable
         {
             KVM_AX6800 dlg = DemoTests.Open<KVM_AX6800>(device.Port, "DemoKVM");
             byte[] hw = Ui.Bytes(20, 10), boot = Ui.Bytes(0x1000, 11), app = Ui.Bytes(0x950, 12);
-            Pick(dlg, "BN_HWConfig", "Path_HWConfig", HwConfigFile(hw));
-            Pick(dlg, "BN_Boot", "Path_Boot", Ui.TempFile(".bin", boot));
-            Pick(dlg, "BN_App", "Path_AppCode", Ui.TempFile(".bin", app));
-            Check(dlg, "CB_HWConfig");
-            Check(dlg, "CB_BootLoader");
-            Check(dlg, "CB_AppCode");
+            string hwFile = HwConfigFile(hw), bootFile = Ui.TempFile(".bin", boot), appFile = Ui.TempFile(".bin", app);
+            // Another program holds the files open for reading meanwhile.
+            using (File.OpenRead(hwFile))
+            using (File.OpenRead(bootFile))
+            using (File.OpenRead(appFile))
+            {
+                Pick(dlg, "BN_HWConfig", "Path_HWConfig", hwFile);
+                Pick(dlg, "BN_Boot", "Path_Boot", bootFile);
+                Pick(dlg, "BN_App", "Path_AppCode", appFile);
+                Check(dlg, "CB_HWConfig");
+                Check(dlg, "CB_BootLoader");
+                Check(dlg, "CB_AppCode");
 
-            Assert.Equal("Complete !", Burn(dlg));
+                Assert.Equal("Complete !", Burn(dlg));
+            }
             Assert.Equal(hw, device.Memory("info.bin", 0, 20));
             Assert.Equal(preset, device.Memory("info.bin", 0x3F8, 8));
             Assert.Equal(boot, device.Memory("flash.bin", 0, 0x1000));
@@ -97,6 +105,10 @@ public class KvmTests : IDisposable
 
             Pick(dlg, "BN_Boot", "Path_Boot", Ui.TempFile(".bin", new byte[0x100]));
             Assert.Equal("Fail to connect device", Burn(dlg));
+
+            Check(dlg, "CB_HWConfig");
+            Pick(dlg, "BN_HWConfig", "Path_HWConfig", Ui.TempFile(".txt", Encoding.ASCII.GetBytes("01  02\r\n")));
+            Assert.Equal("Error Data!", Burn(dlg));
         }
     }
 }

@@ -63,6 +63,13 @@ public class McuTests : IDisposable
         Ui.Raise(Ui.Find(dlg, "DropFilePanel"), "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
     }
 
+    static void DropAndLoadHex(Chip87J60 dlg, string path)
+    {
+        Drop(dlg, path);
+        Ui.Until(() => Ui.Text(dlg, "FilePath_L") == path);
+        Assert.True(dlg.LoadFile(null));
+    }
+
     [Fact]
     public void LoadFileOrDropChoosesFirmware()
     {
@@ -75,8 +82,12 @@ public class McuTests : IDisposable
         Assert.Equal("200", Ui.Text(dlg, "FWFileSize"));
 
         string hex = Ui.TempFile(".hex", new byte[300]);
-        Drop(dlg, hex);
-        Ui.Until(() => Ui.Text(dlg, "FWFileSize") == "300");
+        // Another program holds the file open for reading meanwhile.
+        using (File.OpenRead(hex))
+        {
+            Drop(dlg, hex);
+            Ui.Until(() => Ui.Text(dlg, "FWFileSize") == "300");
+        }
         Assert.Equal(hex, Ui.Text(dlg, "FilePath_L"));
 
         string text = Ui.TempFile(".txt", new byte[400]);
@@ -90,13 +101,20 @@ public class McuTests : IDisposable
     {
         Chip87J60 dlg = DemoTests.Open<Chip87J60>("/tmp/typed", "DemoBn1");
         byte[] a = Ui.Bytes(40, 1), b = Ui.Bytes(20, 2), c = Ui.Bytes(20, 3);
-        Drop(dlg, HexFile(Tuple.Create(0u, a), Tuple.Create(0x200u, b), Tuple.Create(0x10000u, c)));
-        Ui.Until(() => Ui.Text(dlg, "FilePath_L").EndsWith(".hex"));
-
-        Assert.True(dlg.LoadFile(null));
+        DropAndLoadHex(dlg, HexFile(Tuple.Create(0u, a), Tuple.Create(0x200u, b), Tuple.Create(0x10000u, c)));
         Assert.Equal(2u, dlg.SegmentSize);
         Assert.Equal(new uint[] { 0, 0x200, 0x10000 }, dlg.FileBDSegmentAddr);
         Assert.Equal(new[] { a, b, c }, dlg.FileBDSegment);
+
+        // A file that starts with an extended address gets an empty first segment at 0. An
+        // extended segment address (type 2) counts in 16-byte units.
+        DropAndLoadHex(dlg, HexFile(Tuple.Create(0x10000u, c)));
+        Assert.Equal(new uint[] { 0, 0x10000 }, dlg.FileBDSegmentAddr);
+        Assert.Equal(new[] { new byte[0], c }, dlg.FileBDSegment);
+        string[] lines = { Record(2, 0, new byte[] { 0x10, 0x02 }), Record(0, 0, b), Record(1, 0, new byte[0]) };
+        DropAndLoadHex(dlg, Ui.TempFile(".hex", System.Text.Encoding.ASCII.GetBytes(string.Join("\r\n", lines))));
+        Assert.Equal(new uint[] { 0, 0x10020 }, dlg.FileBDSegmentAddr);
+        Assert.Equal(new[] { new byte[0], b }, dlg.FileBDSegment);
     }
 
     [Fact]
@@ -114,8 +132,13 @@ public class McuTests : IDisposable
             Assert.Equal(Enumerable.Repeat((byte)0xFF, 0x400 - 300), device.Memory("flash.bin", 300, 0x400 - 300));
 
             byte[] bin = Ui.Bytes(700, 7);
-            Load(dlg, Ui.TempFile(".bin", bin));
-            Assert.Equal("Complete !", Run(dlg));
+            string binFile = Ui.TempFile(".bin", bin);
+            // Another program holds the file open for reading meanwhile.
+            using (File.OpenRead(binFile))
+            {
+                Load(dlg, binFile);
+                Assert.Equal("Complete !", Run(dlg));
+            }
             Assert.Equal(bin, device.Memory("flash.bin", 0, 700));
             Assert.Equal(b, device.Memory("flash.bin", 0x10400, 300));
         }

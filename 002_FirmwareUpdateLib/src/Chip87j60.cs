@@ -164,7 +164,7 @@ namespace FirmwareUpdateLib
       this.OpenFWFile.CheckPathExists = false;
       if (this.OpenFWFile.ShowDialog() != DialogResult.OK)
         return;
-      using (FileStream fileStream = new FileStream(this.OpenFWFile.FileName, FileMode.Open))
+      using (FileStream fileStream = new FileStream(this.OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
       {
         this.FWFileSize.Text = fileStream.Length.ToString();
         this.FilePath_L.Text = this.OpenFWFile.FileName;
@@ -187,7 +187,7 @@ namespace FirmwareUpdateLib
         // clears it.
         if (this.m_bTheadIsOn)
           return;
-        using (FileStream fileStream = new FileStream(this.FilePath_L.Text, FileMode.Open))
+        using (FileStream fileStream = new FileStream(this.FilePath_L.Text, FileMode.Open, FileAccess.Read))
         {
           this.m_Len = fileStream.Length;
           if (this.m_pBuf != null)
@@ -423,7 +423,7 @@ namespace FirmwareUpdateLib
         // The comparison is case-sensitive, so only these four spellings pass. ".HEX" is refused.
         if (extension == ".bin" || extension == ".hex" || (extension == ".Hex" || extension == ".Bin"))
         {
-          FileStream fileStream = new FileStream(path, FileMode.Open);
+          FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
           try
           {
             this.FWFileSize.Text = fileStream.Length.ToString();
@@ -458,12 +458,12 @@ namespace FirmwareUpdateLib
       if (!fileExists)
         return false;
       string[] strArray1 = File.ReadAllLines(this.FilePath_L.Text);
-      // num1 is the next expected absolute address and num4 the upper 16 address bits. num2 is the
-      // current segment index and num3 the bytes filled in it.
+      // num1 is the next expected absolute address and num4 the base address of the extended
+      // address records. num2 is the current segment index and num3 the bytes filled in it.
       uint num1 = 0;
       uint num2 = 0;
       uint num3 = 0;
-      ushort num4 = 0;
+      uint num4 = 0;
       foreach (string Hex in strArray1)
       {
         if (this.AnalyzeHexSingleLine(Hex, ref this.LineData))
@@ -474,10 +474,10 @@ namespace FirmwareUpdateLib
               if (this.FileBDSegmentAddr == null)
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
               // A record that does not continue the previous one opens a new segment. Example:
-              // num4=0x0001 with address 0x2000 gives 0x00012000.
-              if ((int) num1 != ((int) num4 << 16) + (int) this.LineAddress)
+              // num4=0x00010000 with address 0x2000 gives 0x00012000.
+              if (num1 != num4 + (uint) this.LineAddress)
               {
-                num1 = (uint) (((int) num4 << 16) + (int) this.LineAddress);
+                num1 = num4 + (uint) this.LineAddress;
                 Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
                 num3 = 0U;
@@ -494,13 +494,16 @@ namespace FirmwareUpdateLib
               // SegmentSize holds the last segment index, not the count. Three segments give 2.
               this.SegmentSize = num2;
               return true;
-            // Record types 2 and 4 are handled the same way here: the data goes into the upper 16
-            // address bits.
+            // Record types 2 and 4 differ only in the base address: a segment (type 2) counts in
+            // 16-byte units, an upper address (type 4) gives the upper 16 address bits. A file that
+            // starts with one of them gets an empty first segment at 0, as data records do.
             case 2:
-              num4 = (ushort) this.BinaryArrayToUInt64(this.LineData);
-              if ((int) num1 != ((int) num4 << 16) + (int) this.LineAddress)
+              num4 = (uint) this.BinaryArrayToUInt64(this.LineData) << 4;
+              if (this.FileBDSegmentAddr == null)
+                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+              if (num1 != num4 + (uint) this.LineAddress)
               {
-                num1 = (uint) (((int) num4 << 16) + (int) this.LineAddress);
+                num1 = num4 + (uint) this.LineAddress;
                 Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
                 num3 = 0U;
@@ -509,10 +512,12 @@ namespace FirmwareUpdateLib
               }
               continue;
             case 4:
-              num4 = (ushort) this.BinaryArrayToUInt64(this.LineData);
-              if ((int) num1 != ((int) num4 << 16) + (int) this.LineAddress)
+              num4 = (uint) this.BinaryArrayToUInt64(this.LineData) << 16;
+              if (this.FileBDSegmentAddr == null)
+                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+              if (num1 != num4 + (uint) this.LineAddress)
               {
-                num1 = (uint) (((int) num4 << 16) + (int) this.LineAddress);
+                num1 = num4 + (uint) this.LineAddress;
                 Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
                 num3 = 0U;

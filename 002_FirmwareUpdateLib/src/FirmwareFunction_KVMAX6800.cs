@@ -375,9 +375,11 @@ namespace FirmwareUpdateLib
                 return false;
             }
 
-            // Reuses the 0x7F 0x00 address still held in bytes 1 and 2 from the first read, so
-            // this read-back checks the same location.
+            // The erase command above zeroed the address, so the 0x7F 0x00 address of the first
+            // read is set again and this read-back checks the same location.
             erase_HW[0] = 0x48;
+            erase_HW[1] = 0x7f;
+            erase_HW[2] = 0x00;
 
             p.m_Port.SendData(erase_HW, 0, 3);
 

@@ -101,7 +101,7 @@ namespace FirmwareUpdateLib
             DialogResult rv = OpenFWFile.ShowDialog();
             if (rv == DialogResult.OK)
             {
-                using (FileStream fs_open = new FileStream(OpenFWFile.FileName, FileMode.Open))
+                using (FileStream fs_open = new FileStream(OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
                 {
                     Path_HWConfig.Text = OpenFWFile.FileName;
 
@@ -118,11 +118,11 @@ namespace FirmwareUpdateLib
             }
         }
 
-         private void LOAD_HWConfig_DATA()
+         private bool LOAD_HWConfig_DATA()
          {
              // The buffer is fixed at 1000 bytes, matching the size warning in BN_HWConfig_Click;
-             // a file with more tokens throws IndexOutOfRange and is reported only as "Error
-             // Data!".
+             // a file with more tokens throws IndexOutOfRange and is reported as "Error Data!".
+             // Any such error returns false, so nothing is burned.
              HWConfigData = new Byte[1000];
              String FilePath = Path_HWConfig.Text;
              try
@@ -154,7 +154,9 @@ namespace FirmwareUpdateLib
              catch
              {
                  SetStatusInfo("Error Data!");
+                 return false;
              }
+             return true;
          }
 
         private void BN_Burn_Click(object sender, EventArgs e)
@@ -169,7 +171,10 @@ namespace FirmwareUpdateLib
                 }
                 else
                 {
-                    LOAD_HWConfig_DATA();
+                    if (!LOAD_HWConfig_DATA())
+                    {
+                        return;
+                    }
                     HWConfigFlag = true;
                 }
 
@@ -188,7 +193,7 @@ namespace FirmwareUpdateLib
                 }
                 else
                 {
-                    using (FileStream fsRead = new FileStream(Path_Boot.Text, FileMode.Open))
+                    using (FileStream fsRead = new FileStream(Path_Boot.Text, FileMode.Open, FileAccess.Read))
                     {
                         // Length is cast to Int32, so the image must fit in a single array.
                         // ReadBytes returns a fresh array, so the one allocated just above is
@@ -222,7 +227,7 @@ namespace FirmwareUpdateLib
                 }
                 else
                 {
-                    using (FileStream fsRead = new FileStream(Path_AppCode.Text, FileMode.Open))
+                    using (FileStream fsRead = new FileStream(Path_AppCode.Text, FileMode.Open, FileAccess.Read))
                     {
                         AppLength = (Int32)fsRead.Length;
                         if (AppData != null)
@@ -282,7 +287,7 @@ namespace FirmwareUpdateLib
             DialogResult rv = OpenFWFile.ShowDialog();
             if (rv == DialogResult.OK)
             {
-                using (FileStream fs_open = new FileStream(OpenFWFile.FileName, FileMode.Open))
+                using (FileStream fs_open = new FileStream(OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
                 {
                     Path_Boot.Text = OpenFWFile.FileName;
 
@@ -306,7 +311,7 @@ namespace FirmwareUpdateLib
             DialogResult rv = OpenFWFile.ShowDialog();
             if (rv == DialogResult.OK)
             {
-                using (FileStream fs_open = new FileStream(OpenFWFile.FileName, FileMode.Open))
+                using (FileStream fs_open = new FileStream(OpenFWFile.FileName, FileMode.Open, FileAccess.Read))
                 {
                     Path_AppCode.Text = OpenFWFile.FileName;
                     fs_open.Close();
