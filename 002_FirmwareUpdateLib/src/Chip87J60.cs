@@ -92,13 +92,13 @@ namespace FirmwareUpdateLib
       {
         this.SwitchCmdLength = switchCommand.Length;
         this.SwitchCmd = new byte[this.SwitchCmdLength];
-        Array.Copy((Array) switchCommand, 0, (Array) this.SwitchCmd, 0, this.SwitchCmdLength);
+        Array.Copy(switchCommand, 0, this.SwitchCmd, 0, this.SwitchCmdLength);
       }
       this.FW_update_type = FirmwareTitle;
       this.Text = this.FW_update_type + " " + this.Text;
       this.LineData = new byte[16];
-      this.FileBDSegment = (byte[][]) null;
-      this.FileBDSegmentAddr = (uint[]) null;
+      this.FileBDSegment = null;
+      this.FileBDSegmentAddr = null;
     }
 
     /// <summary>
@@ -109,10 +109,7 @@ namespace FirmwareUpdateLib
     {
       if (this.StatusInfo.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new Chip87J60.SetText(this.SetStatusInfo), new object[1]
-        {
-          (object) text
-        });
+        this.BeginInvoke(new SetText(this.SetStatusInfo), new object[] { text });
       }
       else
         this.StatusInfo.Text = text;
@@ -122,10 +119,7 @@ namespace FirmwareUpdateLib
     {
       if (this.ProgressNum.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new Chip87J60.EnableLoad(this.ShowProgressText), new object[1]
-        {
-          (object) en
-        });
+        this.BeginInvoke(new EnableLoad(this.ShowProgressText), new object[] { en });
       }
       else
         this.ProgressNum.Visible = en;
@@ -135,10 +129,7 @@ namespace FirmwareUpdateLib
     {
       if (this.Loading.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new Chip87J60.EnableLoad(this.ShowLoading), new object[1]
-        {
-          (object) en
-        });
+        this.BeginInvoke(new EnableLoad(this.ShowLoading), new object[] { en });
       }
       else
         this.Loading.Visible = en;
@@ -148,10 +139,7 @@ namespace FirmwareUpdateLib
     {
       if (this.ProgressNum.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new Chip87J60.SetText(this.SetProgressNum), new object[1]
-        {
-          (object) text
-        });
+        this.BeginInvoke(new SetText(this.SetProgressNum), new object[] { text });
       }
       else
         this.ProgressNum.Text = text;
@@ -179,7 +167,7 @@ namespace FirmwareUpdateLib
       // An empty FilePath_L means no file has been picked or dropped yet.
       if (this.FilePath_L.Text == "")
       {
-        int num1 = (int) MessageBox.Show("Load firmware file first.");
+        MessageBox.Show("Load firmware file first.");
       }
       else
       {
@@ -191,8 +179,8 @@ namespace FirmwareUpdateLib
         {
           this.m_Len = fileStream.Length;
           if (this.m_pBuf != null)
-            this.m_pBuf = (byte[]) null;
-          BinaryReader binaryReader = new BinaryReader((Stream) fileStream);
+            this.m_pBuf = null;
+          BinaryReader binaryReader = new BinaryReader(fileStream);
           this.m_pBuf = new byte[this.m_Len];
           this.m_pBuf = binaryReader.ReadBytes((int) this.m_Len);
           fileStream.Close();
@@ -228,9 +216,9 @@ namespace FirmwareUpdateLib
 
     private void HexNumKeyPress(object sender, KeyPressEventArgs e)
     {
-      int keyChar = (int) e.KeyChar;
-      // Accepts ASCII 0-9, A-F, a-f and backspace (8), so each box only takes hex digits.
-      if (keyChar > 47 && keyChar < 58 || keyChar > 64 && keyChar < 71 || (keyChar > 96 && keyChar < 103 || keyChar == 8))
+      char keyChar = e.KeyChar;
+      // Accepts 0-9, A-F, a-f and backspace, so each box only takes hex digits.
+      if (keyChar >= '0' && keyChar <= '9' || keyChar >= 'A' && keyChar <= 'F' || keyChar >= 'a' && keyChar <= 'f' || keyChar == '\b')
         e.Handled = false;
       else
         e.Handled = true;
@@ -375,8 +363,7 @@ namespace FirmwareUpdateLib
       }
       while (false);
       // SwitchCmd needs room for num1 bytes. That is up to 20 when all 18 boxes are filled.
-      string str = string.Format("{0:X}", (object) num1).PadLeft(2, '0');
-      this.TXT_Lenght.Text = str;
+      this.TXT_Lenght.Text = string.Format("{0:X}", num1).PadLeft(2, '0');
       this.SwitchCmd[0] = (byte) num1;
       this.SwitchCmdLength = num1;
       // The checksum is the byte-wrapped sum of every byte before it, stored last. Example:
@@ -385,7 +372,7 @@ namespace FirmwareUpdateLib
       for (int index = 0; index < num3; ++index)
         num2 += this.SwitchCmd[index];
       this.SwitchCmd[num3] = num2;
-      this.TXT_checksum.Text = string.Format("{0:X}", (object) num2).PadLeft(2, '0');
+      this.TXT_checksum.Text = string.Format("{0:X}", num2).PadLeft(2, '0');
     }
 
     private void SwitchMode_CheckedChanged(object sender, EventArgs e)
@@ -421,21 +408,16 @@ namespace FirmwareUpdateLib
         string extension = System.IO.Path.GetExtension(path);
         string fileNameWithoutExtension = System.IO.Path.GetFileNameWithoutExtension(path);
         // The comparison is case-sensitive, so only these four spellings pass. ".HEX" is refused.
-        if (extension == ".bin" || extension == ".hex" || (extension == ".Hex" || extension == ".Bin"))
+        if (extension == ".bin" || extension == ".hex" || extension == ".Hex" || extension == ".Bin")
         {
-          FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
-          try
+          using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
           {
             this.FWFileSize.Text = fileStream.Length.ToString();
             fileStream.Close();
           }
-          finally
-          {
-            fileStream?.Dispose();
-          }
           break;
         }
-        int num = (int) MessageBox.Show(fileNameWithoutExtension + " is not firmware file!");
+        MessageBox.Show(fileNameWithoutExtension + " is not firmware file!");
         break;
       }
     }
@@ -453,8 +435,8 @@ namespace FirmwareUpdateLib
       bool fileExists = File.Exists(this.FilePath_L.Text);
       // Old segments are dropped before the existence check, so a missing file leaves both arrays
       // null.
-      this.FileBDSegment = (byte[][]) null;
-      this.FileBDSegmentAddr = (uint[]) null;
+      this.FileBDSegment = null;
+      this.FileBDSegmentAddr = null;
       if (!fileExists)
         return false;
       string[] strArray1 = File.ReadAllLines(this.FilePath_L.Text);
@@ -475,22 +457,22 @@ namespace FirmwareUpdateLib
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
               // A record that does not continue the previous one opens a new segment. Example:
               // num4=0x00010000 with address 0x2000 gives 0x00012000.
-              if (num1 != num4 + (uint) this.LineAddress)
+              if (num1 != num4 + this.LineAddress)
               {
-                num1 = num4 + (uint) this.LineAddress;
-                Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
+                num1 = num4 + this.LineAddress;
+                Array.Resize(ref this.FileBDSegment[num2], (int) num3);
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
                 num3 = 0U;
                 ++num2;
               }
               if (this.FileBDSegment.Length < (int) num3 + this.LineData.Length)
-                Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3 + this.LineData.Length);
-              Array.Copy((Array) this.LineData, 0, (Array) this.FileBDSegment[(int) num2], (int) num3, this.LineData.Length);
+                Array.Resize(ref this.FileBDSegment[num2], (int) num3 + this.LineData.Length);
+              Array.Copy(this.LineData, 0, this.FileBDSegment[num2], (int) num3, this.LineData.Length);
               num3 += (uint) this.LineData.Length;
               num1 += (uint) this.LineData.Length;
               continue;
             case 1:
-              Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
+              Array.Resize(ref this.FileBDSegment[num2], (int) num3);
               // SegmentSize holds the last segment index, not the count. Three segments give 2.
               this.SegmentSize = num2;
               return true;
@@ -501,10 +483,10 @@ namespace FirmwareUpdateLib
               num4 = (uint) this.BinaryArrayToUInt64(this.LineData) << 4;
               if (this.FileBDSegmentAddr == null)
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
-              if (num1 != num4 + (uint) this.LineAddress)
+              if (num1 != num4 + this.LineAddress)
               {
-                num1 = num4 + (uint) this.LineAddress;
-                Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
+                num1 = num4 + this.LineAddress;
+                Array.Resize(ref this.FileBDSegment[num2], (int) num3);
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
                 num3 = 0U;
                 ++num2;
@@ -515,10 +497,10 @@ namespace FirmwareUpdateLib
               num4 = (uint) this.BinaryArrayToUInt64(this.LineData) << 16;
               if (this.FileBDSegmentAddr == null)
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
-              if (num1 != num4 + (uint) this.LineAddress)
+              if (num1 != num4 + this.LineAddress)
               {
-                num1 = num4 + (uint) this.LineAddress;
-                Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
+                num1 = num4 + this.LineAddress;
+                Array.Resize(ref this.FileBDSegment[num2], (int) num3);
                 this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
                 num3 = 0U;
                 ++num2;
@@ -531,7 +513,7 @@ namespace FirmwareUpdateLib
           }
         }
       }
-      Array.Resize<byte>(ref this.FileBDSegment[(int) num2], (int) num3);
+      Array.Resize(ref this.FileBDSegment[num2], (int) num3);
       return false;
     }
 
@@ -550,31 +532,31 @@ namespace FirmwareUpdateLib
       {
         num <<= 4;
         if (hex[index] >= '0' && hex[index] <= '9')
-          num += (ulong) (byte) ((uint) hex[index] - 48U);
+          num += (ulong) (hex[index] - '0');
         else if (hex[index] >= 'A' && hex[index] <= 'F')
-          num += (ulong) (byte) ((uint) hex[index] - 55U);
+          num += (ulong) (hex[index] - 'A' + 10);
         else if (hex[index] >= 'a' && hex[index] <= 'f')
-          num += (ulong) (byte) ((uint) hex[index] - 87U);
+          num += (ulong) (hex[index] - 'a' + 10);
       }
       return num;
     }
 
     public bool AnalyzeHexSingleLine(string Hex, ref byte[] Bin)
     {
-      // The shortest record is 11 chars: ':' (58), count(2), address(4), type(2), checksum(2),
+      // The shortest record is 11 chars: ':', count(2), address(4), type(2), checksum(2),
       // i.e. ":LLAAAATT[data]CC".
-      if (Hex.Length < 11 || (int) Hex[0] != 58)
+      if (Hex.Length < 11 || Hex[0] != ':')
         return false;
       this.LineByteCount = (byte) this.HexToBinary(Hex, 1, 2);
       this.LineAddress = (ushort) this.HexToBinary(Hex, 3, 6);
       this.LineRecordType = (byte) this.HexToBinary(Hex, 7, 8);
       // The line must hold LineByteCount data bytes as two chars each, before the checksum.
-      if (Hex.Length < 11 + (int) this.LineByteCount * 2)
+      if (Hex.Length < 11 + this.LineByteCount * 2)
         return false;
-      this.LineChecksum = (byte) this.HexToBinary(Hex, 9 + (int) this.LineByteCount * 2, 10 + (int) this.LineByteCount * 2);
+      this.LineChecksum = (byte) this.HexToBinary(Hex, 9 + this.LineByteCount * 2, 10 + this.LineByteCount * 2);
       // Bin takes the record's length, so a zero-count record leaves it empty.
-      Array.Resize<byte>(ref Bin, (int) this.LineByteCount);
-      for (int index = 0; index < (int) this.LineByteCount; ++index)
+      Array.Resize(ref Bin, this.LineByteCount);
+      for (int index = 0; index < this.LineByteCount; ++index)
         Bin[index] = (byte) this.HexToBinary(Hex, index * 2 + 9, index * 2 + 10);
       return true;
     }
@@ -594,9 +576,9 @@ namespace FirmwareUpdateLib
       }
       else
       {
-        Array.Resize<byte[]>(ref this.FileBDSegment, this.FileBDSegment.Length + 1);
+        Array.Resize(ref this.FileBDSegment, this.FileBDSegment.Length + 1);
         this.FileBDSegment[this.FileBDSegment.Length - 1] = new byte[size];
-        Array.Resize<uint>(ref this.FileBDSegmentAddr, this.FileBDSegmentAddr.Length + 1);
+        Array.Resize(ref this.FileBDSegmentAddr, this.FileBDSegmentAddr.Length + 1);
         this.FileBDSegmentAddr[this.FileBDSegmentAddr.Length - 1] = address;
       }
       return true;
@@ -612,7 +594,7 @@ namespace FirmwareUpdateLib
       for (int index = 0; index < Bin.Length; ++index)
       {
         num <<= 8;
-        num += (ulong) Bin[index];
+        num += Bin[index];
       }
       return num;
     }
@@ -704,7 +686,7 @@ namespace FirmwareUpdateLib
       this.FWFileSize.Size = new System.Drawing.Size(19, 21);
       this.FWFileSize.TabIndex = 7;
       this.FWFileSize.Text = "0";
-      this.MicroChip_Group.Controls.Add((Control) this.DropFilePanel);
+      this.MicroChip_Group.Controls.Add(this.DropFilePanel);
       this.MicroChip_Group.Location = new System.Drawing.Point(17, 9);
       this.MicroChip_Group.Margin = new Padding(3, 4, 3, 4);
       this.MicroChip_Group.Name = "MicroChip_Group";
@@ -714,15 +696,15 @@ namespace FirmwareUpdateLib
       this.MicroChip_Group.TabStop = false;
       this.MicroChip_Group.Text = "Firmware Update";
       this.DropFilePanel.AllowDrop = true;
-      this.DropFilePanel.Controls.Add((Control) this.Loading);
-      this.DropFilePanel.Controls.Add((Control) this.FWFileSize_L);
-      this.DropFilePanel.Controls.Add((Control) this.SwitchMode);
-      this.DropFilePanel.Controls.Add((Control) this.FWFileSize);
-      this.DropFilePanel.Controls.Add((Control) this.ProgressNum);
-      this.DropFilePanel.Controls.Add((Control) this.FilePath_L);
-      this.DropFilePanel.Controls.Add((Control) this.Abort);
-      this.DropFilePanel.Controls.Add((Control) this.MBLoadfile);
-      this.DropFilePanel.Controls.Add((Control) this.Start);
+      this.DropFilePanel.Controls.Add(this.Loading);
+      this.DropFilePanel.Controls.Add(this.FWFileSize_L);
+      this.DropFilePanel.Controls.Add(this.SwitchMode);
+      this.DropFilePanel.Controls.Add(this.FWFileSize);
+      this.DropFilePanel.Controls.Add(this.ProgressNum);
+      this.DropFilePanel.Controls.Add(this.FilePath_L);
+      this.DropFilePanel.Controls.Add(this.Abort);
+      this.DropFilePanel.Controls.Add(this.MBLoadfile);
+      this.DropFilePanel.Controls.Add(this.Start);
       this.DropFilePanel.Location = new System.Drawing.Point(2, 20);
       this.DropFilePanel.Margin = new Padding(3, 4, 3, 4);
       this.DropFilePanel.Name = "DropFilePanel";
@@ -730,7 +712,7 @@ namespace FirmwareUpdateLib
       this.DropFilePanel.TabIndex = 18;
       this.DropFilePanel.DragDrop += new DragEventHandler(this.DropFilePanel_DragDrop);
       this.DropFilePanel.DragEnter += new DragEventHandler(this.DropFilePanel_DragEnter);
-      this.Loading.Image = (Image) Properties.Resources.load;
+      this.Loading.Image = Properties.Resources.load;
       this.Loading.Location = new System.Drawing.Point(181, 101);
       this.Loading.Margin = new Padding(3, 4, 3, 4);
       this.Loading.Name = "Loading";
@@ -978,40 +960,40 @@ namespace FirmwareUpdateLib
       this.label2.TabIndex = 21;
       this.label2.Text = "CheckSum:";
       this.panel1.BackColor = System.Drawing.Color.DimGray;
-      this.panel1.Controls.Add((Control) this.label2);
-      this.panel1.Controls.Add((Control) this.TXT_checksum);
-      this.panel1.Controls.Add((Control) this.TXT18);
-      this.panel1.Controls.Add((Control) this.TXT17);
-      this.panel1.Controls.Add((Control) this.TXT16);
-      this.panel1.Controls.Add((Control) this.TXT15);
-      this.panel1.Controls.Add((Control) this.TXT14);
-      this.panel1.Controls.Add((Control) this.TXT13);
-      this.panel1.Controls.Add((Control) this.TXT12);
-      this.panel1.Controls.Add((Control) this.TXT11);
-      this.panel1.Controls.Add((Control) this.TXT10);
-      this.panel1.Controls.Add((Control) this.TXT9);
-      this.panel1.Controls.Add((Control) this.TXT8);
-      this.panel1.Controls.Add((Control) this.TXT7);
-      this.panel1.Controls.Add((Control) this.TXT6);
-      this.panel1.Controls.Add((Control) this.TXT5);
-      this.panel1.Controls.Add((Control) this.TXT4);
-      this.panel1.Controls.Add((Control) this.TXT3);
-      this.panel1.Controls.Add((Control) this.TXT2);
-      this.panel1.Controls.Add((Control) this.TXT1);
-      this.panel1.Controls.Add((Control) this.label1);
-      this.panel1.Controls.Add((Control) this.TXT_Lenght);
+      this.panel1.Controls.Add(this.label2);
+      this.panel1.Controls.Add(this.TXT_checksum);
+      this.panel1.Controls.Add(this.TXT18);
+      this.panel1.Controls.Add(this.TXT17);
+      this.panel1.Controls.Add(this.TXT16);
+      this.panel1.Controls.Add(this.TXT15);
+      this.panel1.Controls.Add(this.TXT14);
+      this.panel1.Controls.Add(this.TXT13);
+      this.panel1.Controls.Add(this.TXT12);
+      this.panel1.Controls.Add(this.TXT11);
+      this.panel1.Controls.Add(this.TXT10);
+      this.panel1.Controls.Add(this.TXT9);
+      this.panel1.Controls.Add(this.TXT8);
+      this.panel1.Controls.Add(this.TXT7);
+      this.panel1.Controls.Add(this.TXT6);
+      this.panel1.Controls.Add(this.TXT5);
+      this.panel1.Controls.Add(this.TXT4);
+      this.panel1.Controls.Add(this.TXT3);
+      this.panel1.Controls.Add(this.TXT2);
+      this.panel1.Controls.Add(this.TXT1);
+      this.panel1.Controls.Add(this.label1);
+      this.panel1.Controls.Add(this.TXT_Lenght);
       this.panel1.Location = new System.Drawing.Point(514, 84);
       this.panel1.Margin = new Padding(3, 4, 3, 4);
       this.panel1.Name = "panel1";
       this.panel1.Size = new System.Drawing.Size(437, 184);
       this.panel1.TabIndex = 15;
       this.DeviceBuadrateSel.FormattingEnabled = true;
-      this.DeviceBuadrateSel.Items.AddRange(new object[4]
+      this.DeviceBuadrateSel.Items.AddRange(new object[]
       {
-        (object) "9600",
-        (object) "19200",
-        (object) "38400",
-        (object) "115200"
+        "9600",
+        "19200",
+        "38400",
+        "115200"
       });
       this.DeviceBuadrateSel.Location = new System.Drawing.Point(720, 51);
       this.DeviceBuadrateSel.Margin = new Padding(3, 4, 3, 4);
@@ -1037,13 +1019,13 @@ namespace FirmwareUpdateLib
       this.AutoScaleDimensions = new System.Drawing.SizeF(7f, 15f);
       this.AutoScaleMode = AutoScaleMode.Font;
       this.ClientSize = new System.Drawing.Size(475, 268);
-      this.Controls.Add((Control) this.richTextBox1);
-      this.Controls.Add((Control) this.DeviceBuadrateSel);
-      this.Controls.Add((Control) this.label3);
-      this.Controls.Add((Control) this.panel1);
-      this.Controls.Add((Control) this.StatusInfo);
-      this.Controls.Add((Control) this.Status);
-      this.Controls.Add((Control) this.MicroChip_Group);
+      this.Controls.Add(this.richTextBox1);
+      this.Controls.Add(this.DeviceBuadrateSel);
+      this.Controls.Add(this.label3);
+      this.Controls.Add(this.panel1);
+      this.Controls.Add(this.StatusInfo);
+      this.Controls.Add(this.Status);
+      this.Controls.Add(this.MicroChip_Group);
       this.Font = new System.Drawing.Font("Segoe UI Symbol", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte) 0);
       this.FormBorderStyle = FormBorderStyle.FixedSingle;
       this.Margin = new Padding(3, 4, 3, 4);
