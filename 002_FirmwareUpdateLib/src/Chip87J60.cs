@@ -228,83 +228,83 @@ namespace FirmwareUpdateLib
     {
       // The length starts at 2 to count the length byte and the checksum byte. Each filled box
       // adds one.
-      int num1 = 2;
-      byte num2 = 0;
+      int length = 2;
+      byte checksum = 0;
       // do/while(false) lets each break stop at the first empty box. Boxes after a gap are
       // ignored.
       do
       {
         if (!string.IsNullOrEmpty(this.TXT1.Text))
         {
-          ++num1;
+          ++length;
           this.SwitchCmd[1] = Convert.ToByte(this.TXT1.Text, 16);
           if (!string.IsNullOrEmpty(this.TXT2.Text))
           {
-            ++num1;
+            ++length;
             this.SwitchCmd[2] = Convert.ToByte(this.TXT2.Text, 16);
             if (!string.IsNullOrEmpty(this.TXT3.Text))
             {
-              ++num1;
+              ++length;
               this.SwitchCmd[3] = Convert.ToByte(this.TXT3.Text, 16);
               if (!string.IsNullOrEmpty(this.TXT4.Text))
               {
-                ++num1;
+                ++length;
                 this.SwitchCmd[4] = Convert.ToByte(this.TXT4.Text, 16);
                 if (!string.IsNullOrEmpty(this.TXT5.Text))
                 {
-                  ++num1;
+                  ++length;
                   this.SwitchCmd[5] = Convert.ToByte(this.TXT5.Text, 16);
                   if (!string.IsNullOrEmpty(this.TXT6.Text))
                   {
-                    ++num1;
+                    ++length;
                     this.SwitchCmd[6] = Convert.ToByte(this.TXT6.Text, 16);
                     if (!string.IsNullOrEmpty(this.TXT7.Text))
                     {
-                      ++num1;
+                      ++length;
                       this.SwitchCmd[7] = Convert.ToByte(this.TXT7.Text, 16);
                       if (!string.IsNullOrEmpty(this.TXT8.Text))
                       {
-                        ++num1;
+                        ++length;
                         this.SwitchCmd[8] = Convert.ToByte(this.TXT8.Text, 16);
                         if (!string.IsNullOrEmpty(this.TXT9.Text))
                         {
-                          ++num1;
+                          ++length;
                           this.SwitchCmd[9] = Convert.ToByte(this.TXT9.Text, 16);
                           if (!string.IsNullOrEmpty(this.TXT10.Text))
                           {
-                            ++num1;
+                            ++length;
                             this.SwitchCmd[10] = Convert.ToByte(this.TXT10.Text, 16);
                             if (!string.IsNullOrEmpty(this.TXT11.Text))
                             {
-                              ++num1;
+                              ++length;
                               this.SwitchCmd[11] = Convert.ToByte(this.TXT11.Text, 16);
                               if (!string.IsNullOrEmpty(this.TXT12.Text))
                               {
-                                ++num1;
+                                ++length;
                                 this.SwitchCmd[12] = Convert.ToByte(this.TXT12.Text, 16);
                                 if (!string.IsNullOrEmpty(this.TXT13.Text))
                                 {
-                                  ++num1;
+                                  ++length;
                                   this.SwitchCmd[13] = Convert.ToByte(this.TXT13.Text, 16);
                                   if (!string.IsNullOrEmpty(this.TXT14.Text))
                                   {
-                                    ++num1;
+                                    ++length;
                                     this.SwitchCmd[14] = Convert.ToByte(this.TXT14.Text, 16);
                                     if (!string.IsNullOrEmpty(this.TXT15.Text))
                                     {
-                                      ++num1;
+                                      ++length;
                                       this.SwitchCmd[15] = Convert.ToByte(this.TXT15.Text, 16);
                                       if (!string.IsNullOrEmpty(this.TXT16.Text))
                                       {
-                                        ++num1;
+                                        ++length;
                                         this.SwitchCmd[16] = Convert.ToByte(this.TXT16.Text, 16);
                                         if (!string.IsNullOrEmpty(this.TXT17.Text))
                                         {
-                                          ++num1;
+                                          ++length;
                                           this.SwitchCmd[17] = Convert.ToByte(this.TXT17.Text, 16);
                                           if (!string.IsNullOrEmpty(this.TXT18.Text))
                                           {
-                                            ++num1;
+                                            ++length;
                                             this.SwitchCmd[18] = Convert.ToByte(this.TXT18.Text, 16);
                                           }
                                           else
@@ -362,17 +362,17 @@ namespace FirmwareUpdateLib
           break;
       }
       while (false);
-      // SwitchCmd needs room for num1 bytes. That is up to 20 when all 18 boxes are filled.
-      this.TXT_Lenght.Text = string.Format("{0:X}", num1).PadLeft(2, '0');
-      this.SwitchCmd[0] = (byte) num1;
-      this.SwitchCmdLength = num1;
+      // SwitchCmd needs room for length bytes. That is up to 20 when all 18 boxes are filled.
+      this.TXT_Lenght.Text = string.Format("{0:X}", length).PadLeft(2, '0');
+      this.SwitchCmd[0] = (byte) length;
+      this.SwitchCmdLength = length;
       // The checksum is the byte-wrapped sum of every byte before it, stored last. Example:
       // TXT1="10", TXT2="20" gives length 4 and [04 10 20 34], since 04+10+20 = 34.
-      int num3 = num1 - 1;
-      for (int index = 0; index < num3; ++index)
-        num2 += this.SwitchCmd[index];
-      this.SwitchCmd[num3] = num2;
-      this.TXT_checksum.Text = string.Format("{0:X}", num2).PadLeft(2, '0');
+      int checksumIndex = length - 1;
+      for (int index = 0; index < checksumIndex; ++index)
+        checksum += this.SwitchCmd[index];
+      this.SwitchCmd[checksumIndex] = checksum;
+      this.TXT_checksum.Text = string.Format("{0:X}", checksum).PadLeft(2, '0');
     }
 
     private void SwitchMode_CheckedChanged(object sender, EventArgs e)
@@ -439,14 +439,11 @@ namespace FirmwareUpdateLib
       this.FileBDSegmentAddr = null;
       if (!fileExists)
         return false;
-      string[] strArray1 = File.ReadAllLines(this.FilePath_L.Text);
-      // num1 is the next expected absolute address and num4 the base address of the extended
-      // address records. num2 is the current segment index and num3 the bytes filled in it.
-      uint num1 = 0;
-      uint num2 = 0;
-      uint num3 = 0;
-      uint num4 = 0;
-      foreach (string Hex in strArray1)
+      uint nextAddress = 0;
+      uint segment = 0;
+      uint filled = 0;
+      uint baseAddress = 0;
+      foreach (string Hex in File.ReadAllLines(this.FilePath_L.Text))
       {
         if (this.AnalyzeHexSingleLine(Hex, ref this.LineData))
         {
@@ -454,56 +451,56 @@ namespace FirmwareUpdateLib
           {
             case 0:
               if (this.FileBDSegmentAddr == null)
-                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+                this.NewFileSegment(nextAddress, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
               // A record that does not continue the previous one opens a new segment. Example:
-              // num4=0x00010000 with address 0x2000 gives 0x00012000.
-              if (num1 != num4 + this.LineAddress)
+              // baseAddress=0x00010000 with address 0x2000 gives 0x00012000.
+              if (nextAddress != baseAddress + this.LineAddress)
               {
-                num1 = num4 + this.LineAddress;
-                Array.Resize(ref this.FileBDSegment[num2], (int) num3);
-                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
-                num3 = 0U;
-                ++num2;
+                nextAddress = baseAddress + this.LineAddress;
+                Array.Resize(ref this.FileBDSegment[segment], (int) filled);
+                this.NewFileSegment(nextAddress, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+                filled = 0U;
+                ++segment;
               }
-              if (this.FileBDSegment.Length < (int) num3 + this.LineData.Length)
-                Array.Resize(ref this.FileBDSegment[num2], (int) num3 + this.LineData.Length);
-              Array.Copy(this.LineData, 0, this.FileBDSegment[num2], (int) num3, this.LineData.Length);
-              num3 += (uint) this.LineData.Length;
-              num1 += (uint) this.LineData.Length;
+              if (this.FileBDSegment.Length < (int) filled + this.LineData.Length)
+                Array.Resize(ref this.FileBDSegment[segment], (int) filled + this.LineData.Length);
+              Array.Copy(this.LineData, 0, this.FileBDSegment[segment], (int) filled, this.LineData.Length);
+              filled += (uint) this.LineData.Length;
+              nextAddress += (uint) this.LineData.Length;
               continue;
             case 1:
-              Array.Resize(ref this.FileBDSegment[num2], (int) num3);
+              Array.Resize(ref this.FileBDSegment[segment], (int) filled);
               // SegmentSize holds the last segment index, not the count. Three segments give 2.
-              this.SegmentSize = num2;
+              this.SegmentSize = segment;
               return true;
             // Record types 2 and 4 differ only in the base address: a segment (type 2) counts in
             // 16-byte units, an upper address (type 4) gives the upper 16 address bits. A file that
             // starts with one of them gets an empty first segment at 0, as data records do.
             case 2:
-              num4 = (uint) this.BinaryArrayToUInt64(this.LineData) << 4;
+              baseAddress = (uint) this.BinaryArrayToUInt64(this.LineData) << 4;
               if (this.FileBDSegmentAddr == null)
-                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
-              if (num1 != num4 + this.LineAddress)
+                this.NewFileSegment(nextAddress, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+              if (nextAddress != baseAddress + this.LineAddress)
               {
-                num1 = num4 + this.LineAddress;
-                Array.Resize(ref this.FileBDSegment[num2], (int) num3);
-                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
-                num3 = 0U;
-                ++num2;
+                nextAddress = baseAddress + this.LineAddress;
+                Array.Resize(ref this.FileBDSegment[segment], (int) filled);
+                this.NewFileSegment(nextAddress, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+                filled = 0U;
+                ++segment;
                 continue;
               }
               continue;
             case 4:
-              num4 = (uint) this.BinaryArrayToUInt64(this.LineData) << 16;
+              baseAddress = (uint) this.BinaryArrayToUInt64(this.LineData) << 16;
               if (this.FileBDSegmentAddr == null)
-                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
-              if (num1 != num4 + this.LineAddress)
+                this.NewFileSegment(nextAddress, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+              if (nextAddress != baseAddress + this.LineAddress)
               {
-                num1 = num4 + this.LineAddress;
-                Array.Resize(ref this.FileBDSegment[num2], (int) num3);
-                this.NewFileSegment(num1, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
-                num3 = 0U;
-                ++num2;
+                nextAddress = baseAddress + this.LineAddress;
+                Array.Resize(ref this.FileBDSegment[segment], (int) filled);
+                this.NewFileSegment(nextAddress, (int) (new FileInfo(this.FilePath_L.Text).Length / 2L));
+                filled = 0U;
+                ++segment;
                 continue;
               }
               continue;
@@ -513,7 +510,7 @@ namespace FirmwareUpdateLib
           }
         }
       }
-      Array.Resize(ref this.FileBDSegment[num2], (int) num3);
+      Array.Resize(ref this.FileBDSegment[segment], (int) filled);
       return false;
     }
 
