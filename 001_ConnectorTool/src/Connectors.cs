@@ -100,12 +100,8 @@ namespace ConnectorTool
     public class SerialConnector : ISerialConnector
     {
         public SerialPort Myport;
-        private bool _Status;
 
         #region ◇◆◇◆◇ SerialConnector ◇◆◇◆◇
-        private Parity _Parity;
-        private StopBits _StopBits;
-        private Handshake _Handshake;
         /// <summary>
         /// Only the first port passed in is kept. Later calls are ignored while Myport is non-null.
         /// </summary>
@@ -255,8 +251,7 @@ namespace ConnectorTool
             try
             {
                 Array.Clear(buf, offset, Len);
-                int readLen = Myport.Read(buf, offset, Len);
-                return readLen;
+                return Myport.Read(buf, offset, Len);
             }
             catch
             {
@@ -271,8 +266,7 @@ namespace ConnectorTool
         {
             try
             {
-                int readLen = Myport.Read(buf, offset, Len);
-                return readLen;
+                return Myport.Read(buf, offset, Len);
             }
             catch
             {
@@ -311,8 +305,7 @@ namespace ConnectorTool
             { return Myport.BreakState; }
             set
             {
-                _Status = value;
-                Myport.BreakState = _Status;
+                Myport.BreakState = value;
             }
         }
         public bool Rts
@@ -321,8 +314,7 @@ namespace ConnectorTool
             {  return Myport.RtsEnable;}
             set
             {
-                _Status = value;
-                Myport.RtsEnable = _Status;
+                Myport.RtsEnable = value;
             }
         }
         public bool Dtr
@@ -331,8 +323,7 @@ namespace ConnectorTool
             { return Myport.DtrEnable; }
             set
             {
-                _Status = value;
-                Myport.DtrEnable = _Status;
+                Myport.DtrEnable = value;
             }
         }
         public Parity Parity
@@ -340,8 +331,7 @@ namespace ConnectorTool
             get { return Myport.Parity; }
             set
             {
-                _Parity = value;
-                Myport.Parity = _Parity;
+                Myport.Parity = value;
             }
         }
         public int DataBits
@@ -354,8 +344,7 @@ namespace ConnectorTool
             get { return Myport.StopBits; }
             set
             {
-                _StopBits = value;
-                Myport.StopBits = _StopBits;
+                Myport.StopBits = value;
             }
         }
         public Handshake Handshake
@@ -366,8 +355,7 @@ namespace ConnectorTool
             }
             set
             {
-                _Handshake = value;
-                Myport.Handshake = _Handshake;
+                Myport.Handshake = value;
             }
         }
         public bool DsrHolding
@@ -537,12 +525,10 @@ namespace ConnectorTool
         /// </summary>
         public int ReadData(byte[] recieve, int offset, int Length)
         {
-            int nSize = 0;
             try
             {
                 Array.Clear(recieve, offset, Length);
-                nSize = myNetworkStream.Read(recieve, offset, Length);
-                return nSize;
+                return myNetworkStream.Read(recieve, offset, Length);
             }
             catch
             {
@@ -556,11 +542,9 @@ namespace ConnectorTool
         /// </summary>
         public int ReadData_NC(byte[] recieve, int offset, int Length)
         {
-            int nSize = 0;
             try
             {
-                nSize = myNetworkStream.Read(recieve, offset, Length);
-                return nSize;
+                return myNetworkStream.Read(recieve, offset, Length);
             }
             catch
             {
