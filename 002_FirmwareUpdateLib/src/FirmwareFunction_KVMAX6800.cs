@@ -199,8 +199,7 @@ namespace FirmwareUpdateLib
 
                 // Integer division drops a partial last block. For example, 1000 bytes gives a
                 // maximum of 3.
-                int tmp = (int)(l / 256);
-                p.SetProgressBarMaxNum(tmp);
+                p.SetProgressBarMaxNum(l / 256);
 
                 while (l > 0)
                 {
