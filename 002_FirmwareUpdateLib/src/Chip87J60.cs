@@ -520,22 +520,22 @@ namespace FirmwareUpdateLib
     /// </summary>
     public ulong HexToBinary(string hex, int StringStart, int StringEnd)
     {
-      ulong num = 0;
+      ulong result = 0;
       if (StringStart > hex.Length || StringEnd > hex.Length || StringStart > StringEnd)
         return 0;
       if (StringStart + 16 < StringEnd)
         StringEnd = StringStart + 16;
       for (int index = StringStart; index <= StringEnd; ++index)
       {
-        num <<= 4;
+        result <<= 4;
         if (hex[index] >= '0' && hex[index] <= '9')
-          num += (ulong) (hex[index] - '0');
+          result += (ulong) (hex[index] - '0');
         else if (hex[index] >= 'A' && hex[index] <= 'F')
-          num += (ulong) (hex[index] - 'A' + 10);
+          result += (ulong) (hex[index] - 'A' + 10);
         else if (hex[index] >= 'a' && hex[index] <= 'f')
-          num += (ulong) (hex[index] - 'a' + 10);
+          result += (ulong) (hex[index] - 'a' + 10);
       }
-      return num;
+      return result;
     }
 
     public bool AnalyzeHexSingleLine(string Hex, ref byte[] Bin)
@@ -587,13 +587,13 @@ namespace FirmwareUpdateLib
     /// </summary>
     public ulong BinaryArrayToUInt64(byte[] Bin)
     {
-      ulong num = 0;
+      ulong result = 0;
       for (int index = 0; index < Bin.Length; ++index)
       {
-        num <<= 8;
-        num += Bin[index];
+        result <<= 8;
+        result += Bin[index];
       }
-      return num;
+      return result;
     }
 
     protected override void Dispose(bool disposing)
